@@ -17,7 +17,7 @@ public class IconTweener : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-		if (PlayerController.instance.state == PlayerController.STATE.MOVE_INTERVAL) 
+		if (PlayerController.instance.state == PlayerController.STATE.IDLE) 
 		{
 			// A positive timer means the MOVE animation was running. Resetting it to zero makes
 			// the return to the first icon happen once, not every frame.
