@@ -29,6 +29,7 @@ public class MapWnd : MonoBehaviour
             UIEventListener.Get(tf.gameObject).onHover += OnCityHover;
         }
 		
+        BindEvent();
         instance = this;
     }
 

@@ -146,4 +146,13 @@ public class GameTests
         host.Frame();
         Assert.Equal(Vector3.zero, cam.localPosition);
     }
-}
+
+    [Fact]
+    public void CheckRewardReturnsToWelcome()
+    {
+        EnterMap("1001");
+        host.manager.cam.SetActive(false);
+        Assert.Equal("Welcome", host.Run("click Map/Player/Info/BgSprite/CheckReward"));
+        Assert.False(Find("Map/Player/Info/BgSprite").gameObject.activeSelf);
+        Assert.True(host.manager.cam.activeSelf);
+    }}
