@@ -65,6 +65,7 @@ public class PlayerController : MonoBehaviour
             //触发飘号
             if (target.name.Equals(hometown)) {
                 player.Find("Fireworks").gameObject.SetActive(true);
+                Manager.instance.EndEnter(true);
             }
         }
         else {

@@ -155,4 +155,14 @@ public class GameTests
         Assert.Equal("Welcome", host.Run("click Map/Player/Info/BgSprite/CheckReward"));
         Assert.False(Find("Map/Player/Info/BgSprite").gameObject.activeSelf);
         Assert.True(host.manager.cam.activeSelf);
+    }
+
+    [Fact]
+    public void ReachingHomeWins()
+    {
+        EnterMap("1001");
+        Walk("1003", "1020", "1018", "1016");
+        Assert.False(Find("Map/Player/Fireworks").gameObject.activeSelf);
+        Assert.Equal("End: Victory", host.Run("click Map/Map/1001"));
+        Assert.True(Find("Map/Player/Fireworks").gameObject.activeSelf);
     }}
