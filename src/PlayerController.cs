@@ -162,9 +162,8 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Breadth-first search whose counter rises once per dequeued city, not once per BFS level. The
-    /// result is therefore a visit count used only to rank cities, and it is zero when b is a
-    /// direct neighbour of a.
+    /// Breadth-first search whose counter rises once per BFS level, so the result is the number of
+    /// roads from a to b: one when b is a direct neighbour of a, zero when a is b.
     /// </summary>
     private int GetCityDistance(string a, string b) {
         int distance = 0;
@@ -172,16 +171,18 @@ public class PlayerController : MonoBehaviour
         Queue<string> queue = new Queue<string>();
         queue.Enqueue(a);
         while (queue.Count > 0) {
-            string c = queue.Dequeue();
-            if (visit.Contains(c)) {
-                continue;
-            }
-            visit.Add(c);
-            foreach(var i in Manager.instance.cityMap[c].adjs) {
-                if(i.Key == b) {
+            for (int n = queue.Count; n > 0; n--) {
+                string c = queue.Dequeue();
+                if (c == b) {
                     return distance;
                 }
-                queue.Enqueue(i.Key);
+                if (visit.Contains(c)) {
+                    continue;
+                }
+                visit.Add(c);
+                foreach(var i in Manager.instance.cityMap[c].adjs) {
+                    queue.Enqueue(i.Key);
+                }
             }
             distance += 1;
         }

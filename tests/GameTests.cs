@@ -165,4 +165,13 @@ public class GameTests
         Assert.False(Find("Map/Player/Fireworks").gameObject.activeSelf);
         Assert.Equal("End: Victory", host.Run("click Map/Map/1001"));
         Assert.True(Find("Map/Player/Fireworks").gameObject.activeSelf);
+    }
+
+    // From home 天津, 海口 (1021) lies six roads away and 昆明 (1011) five, though the search
+    // from 昆明 takes more cities off its queue.
+    [Fact]
+    public void StartIsTheCandidateFarthestFromHome()
+    {
+        EnterMap("1005");
+        Assert.Equal("1021", host.controller.startPoint);
     }}
