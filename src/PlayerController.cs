@@ -224,11 +224,7 @@ public class PlayerController : MonoBehaviour
             }
             find |= GetCityDistancePrice(i.Key, b,ref visit,price + i.Value.price, ref min, ref max);
         }
-        // A city is taken back out of visit only when some path through it reached b. Dead-end
-        // cities stay marked for the rest of the search.
-        if (find) {
-            visit.Remove(a);
-        }
+        visit.Remove(a);
         return find;
     }
 

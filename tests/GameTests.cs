@@ -174,4 +174,14 @@ public class GameTests
     {
         EnterMap("1005");
         Assert.Equal("1021", host.controller.startPoint);
-    }}
+    }
+
+    // From 海口 to 天津 the cheapest route costs 1480 and the dearest 8120, through cities that an
+    // earlier walk of the search left as dead ends: 0.75 * 1480 + 0.25 * 8120 = 3140.
+    [Fact]
+    public void StartingMoneyCountsEveryRoute()
+    {
+        EnterMap("1005");
+        Assert.Equal("3140元", Find("Map/Player/Info/Money").GetComponent<UILabel>().text);
+    }
+}
