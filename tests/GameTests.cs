@@ -167,8 +167,8 @@ public class GameTests
         Assert.True(Find("Map/Player/Fireworks").gameObject.activeSelf);
     }
 
-    // From home 天津, 海口 (1021) lies six roads away and 昆明 (1011) five, though the search
-    // from 昆明 takes more cities off its queue.
+    // From home 天津, 海口 (1021) lies six roads away and 昆明 (1011) five, though searches from
+    // both take as many cities off the queue and 昆明 comes first among the candidates.
     [Fact]
     public void StartIsTheCandidateFarthestFromHome()
     {
