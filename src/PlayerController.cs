@@ -100,10 +100,11 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Ignored while walking, so a leg cannot be started or paid for halfway through another.
+    /// Ignored while walking, so a leg cannot be started or paid for halfway through another, and
+    /// for the city the player stands on, which has no road to itself.
     /// </summary>
     public void Move(Transform tf) {
-        if (state == STATE.MOVE) {
+        if (state == STATE.MOVE || tf == target) {
             return;
         }
         // Fare of the leg from the current city to tf. target still holds the city the player last
