@@ -17,7 +17,7 @@ public class MapWnd : MonoBehaviour
     {
         cityTfMap = new Dictionary<string, Transform>();
 
-        map = mapWnd.transform.Find("Map");
+        map = mapWnd.Find("Map");
 		// Each direct child of Map is a city keyed by its name. Two children with the same name
 		// make Add throw.
 		foreach(Transform tf in map)
@@ -35,21 +35,21 @@ public class MapWnd : MonoBehaviour
 
     void BindEvent()
     {
-        Transform bgSptite = mapWnd.transform.Find("Player").transform.Find("Info").transform.Find("BgSprite").transform.Find("CheckReward");
-        Transform bgSptite1 = mapWnd.transform.Find("Player").transform.Find("Info").transform.Find("BgSprite1").transform.Find("CheckReward");
+        Transform checkReward = mapWnd.Find("Player").Find("Info").Find("BgSprite").Find("CheckReward");
+        Transform checkReward1 = mapWnd.Find("Player").Find("Info").Find("BgSprite1").Find("CheckReward");
 
-        UIEventListener.Get(bgSptite.gameObject).onClick += OnOverClick;
-        UIEventListener.Get(bgSptite1.gameObject).onClick += OnOverClick1;
+        UIEventListener.Get(checkReward.gameObject).onClick += OnOverClick;
+        UIEventListener.Get(checkReward1.gameObject).onClick += OnOverClick1;
     }
     void OnOverClick(GameObject _obj)
     {
-        mapWnd.transform.Find("Player").transform.Find("Info").transform.Find("BgSprite").gameObject.SetActive(false);
+        mapWnd.Find("Player").Find("Info").Find("BgSprite").gameObject.SetActive(false);
 
         InitManager();
     }
     void OnOverClick1(GameObject _obj)
     {
-        mapWnd.transform.Find("Player").transform.Find("Info").transform.Find("BgSprite1").gameObject.SetActive(false);
+        mapWnd.Find("Player").Find("Info").Find("BgSprite1").gameObject.SetActive(false);
         InitManager();
     }
     void InitManager()
@@ -86,8 +86,8 @@ public class MapWnd : MonoBehaviour
 			{
 				return;
 			}
-			UILabel lable = tf.GetComponent<UILabel>();
-			lable.text = string.Format("{0}元", Manager.instance.cityMap[go.name].adjs[PlayerController.instance.target.name].price);
+			UILabel label = tf.GetComponent<UILabel>();
+			label.text = string.Format("{0}元", Manager.instance.cityMap[go.name].adjs[PlayerController.instance.target.name].price);
 			tf.gameObject.SetActive (true);
 		}
 		else
@@ -137,7 +137,7 @@ public class MapWnd : MonoBehaviour
 
         if (flag)   // flag：true 正常显示   false 变灰
         {
-            color = new Color(1, 1, 1, 1);
+            color = Color.white;
         }
         // 图标颜色
         icon.color = color;
