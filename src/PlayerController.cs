@@ -54,7 +54,7 @@ public class PlayerController : MonoBehaviour
     private void OnMove() {
         // Arrival is checked before stepping, so the city is recorded on the frame after
         // MoveTowards lands exactly on it.
-        if(Vector3.Distance(player.transform.position, target.position) < 0.001f) {
+        if(Vector3.Distance(player.position, target.position) < 0.001f) {
             audio.enabled = false;           
             state = STATE.IDLE;
             path.Add(target.name);
@@ -69,7 +69,7 @@ public class PlayerController : MonoBehaviour
             }
         }
         else {
-            player.transform.position = Vector3.MoveTowards(player.transform.position, target.position, Time.deltaTime * speed);
+            player.position = Vector3.MoveTowards(player.position, target.position, Time.deltaTime * speed);
         }
     }
     void Update() {
@@ -129,7 +129,7 @@ public class PlayerController : MonoBehaviour
             icon.eulerAngles = new Vector3(0, 180, 0);
         }
         else {
-            icon.eulerAngles = new Vector3(0, 0, 0);
+            icon.eulerAngles = Vector3.zero;
         }
     }
 
