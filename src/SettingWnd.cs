@@ -46,7 +46,7 @@ public class SettingWnd : MonoBehaviour {
             // 设置图标
             UISprite icon = go.transform.GetComponent<UISprite>();
             // Sprite names must match city ids.
-            icon.spriteName = item.Value.id + "";
+            icon.spriteName = item.Value.id;
             // 非初始城市 变灰
             if (!item.Value.id.Equals(hometown))
             {
@@ -66,12 +66,8 @@ public class SettingWnd : MonoBehaviour {
 
         }
 
-        for (int i = 1; i <= Manager.instance.cityMap.Count; i++)
-        {
-        }
-
         // 重新布局，按照name排序
-        m_UIGrid.GetComponent<UIGrid>().repositionNow = true;
+        m_UIGrid.repositionNow = true;
     }
 
     /// <summary>
